@@ -121,10 +121,10 @@ public static class Scenes
         player.JitterScript = house.AddComponent<FightLogoScript>();
         player.JitterScript.Jitter = new Vector2(0.1f, 0);
         player.JitterScript.enabled = false;
-        player.Chimney = Part("Chimney" + number, house, -0.5f * facing, 1.3f);
+        player.Chimney = Part("Chimney" + number, house, -0.5f * facing, 0.9f);
         player.Door = Part("Door" + number, house, 1.2f * facing, -0.4f);
 
-        var shield = Sprite("Shield" + number, x, -3, 3.4f, 3.4f, false);
+        var shield = Sprite("Shield" + number, x, -3, 4.4f, 4.4f, false);
         player.ShieldSprite = shield.GetComponent<SpriteRenderer>();
         player.ShieldCollider = shield.AddComponent<CircleCollider2D>();
         player.ShieldCollider.radius = 0.5f;
