@@ -490,8 +490,10 @@ public class PlayerScript : MonoBehaviour
     //Manages loss state
     private void ManageDefeated()
     {
-        // Runs every frame while defeated, flattening the house and keeping Health at 0.
+        // Runs every frame while defeated, flattening the house, dropping its shield and keeping
+        // Health at 0.
         ShieldSprite.enabled = false;
+        ShieldCollider.enabled = false;
         Stretch = new Vector2(2.5f, 0.4f);
         Health = 0;
     }
