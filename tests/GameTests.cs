@@ -43,6 +43,14 @@ public class GameTests
 
     static GameController Game => Find<GameController>();
 
+    // Loads a scene and checks that End quits from it
+    void EndQuits(int scene)
+    {
+        Load(scene);
+        Run(1, "End");
+        Assert.True(Engine.Quit);
+    }
+
     // Loads the fight and waits until the houses take keys
     void Fight()
     {
@@ -71,9 +79,7 @@ public class GameTests
         Load(0);
         Run(2, "Return");
         Assert.NotNull(Find<LoadoutScreenScript>());
-        Load(0);
-        Run(1, "End");
-        Assert.True(Engine.Quit);
+        EndQuits(0);
     }
 
     [Fact]
@@ -85,9 +91,7 @@ public class GameTests
             Run(2, key);
             Assert.NotNull(Find<TitleScreenScript>());
         }
-        Load(3);
-        Run(1, "End");
-        Assert.True(Engine.Quit);
+        EndQuits(3);
     }
 
     [Fact]
@@ -102,9 +106,7 @@ public class GameTests
         Assert.Null(Find<GameController>());
         Run(1);
         Assert.NotNull(Find<GameController>());
-        Load(1);
-        Run(1, "End");
-        Assert.True(Engine.Quit);
+        EndQuits(1);
     }
 
     [Fact]

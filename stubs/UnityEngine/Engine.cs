@@ -111,15 +111,11 @@ namespace UnityEngine
                 }
             }
             List<Collider2D> colliders = Objects.SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
-            foreach (Collider2D moving in colliders)
+            foreach (Collider2D moving in colliders.Where(HasBody))
             {
-                var body = moving.gameObject.GetComponent<Rigidbody2D>();
-                foreach (Collider2D fixedCollider in colliders)
+                foreach (Collider2D fixedCollider in colliders.Where(c => !c.isTrigger && !HasBody(c)))
                 {
-                    if (body != null && !fixedCollider.isTrigger && fixedCollider.gameObject.GetComponent<Rigidbody2D>() == null)
-                    {
-                        PushOut(moving, fixedCollider, body);
-                    }
+                    PushOut(moving, fixedCollider, moving.gameObject.GetComponent<Rigidbody2D>());
                 }
             }
             var now = new HashSet<(Collider2D, Collider2D)>();
@@ -128,7 +124,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    if (a.gameObject == b.gameObject || (a.gameObject.GetComponent<Rigidbody2D>() == null && b.gameObject.GetComponent<Rigidbody2D>() == null) || !Overlap(a, b))
+                    if (a.gameObject == b.gameObject || !(HasBody(a) || HasBody(b)) || !Overlap(a, b))
                     {
                         continue;
                     }
@@ -151,6 +147,9 @@ namespace UnityEngine
             }
             touching = now;
         }
+
+        // Whether a collider's object has a Rigidbody2D
+        static bool HasBody(Collider2D collider) => collider.gameObject.GetComponent<Rigidbody2D>() != null;
 
         // A collider's centre, its half size as a box, and its radius as a circle, scaled by its transform
         static (Vector2 centre, Vector2 half, float radius) Shape(Collider2D collider)
