@@ -31,11 +31,13 @@ public class GameTests
         }
     }
 
+    // The first live component of type T, or null
     static T Find<T>() where T : Component
     {
         return Engine.Objects.Find(o => o.GetComponent<T>() != null)?.GetComponent<T>();
     }
 
+    // The first live object of this name, or null
     static GameObject Named(string name)
     {
         return Engine.Objects.Find(o => o.name == name);
