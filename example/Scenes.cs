@@ -134,10 +134,10 @@ public static class Scenes
         player.ShieldJitter = shield.AddComponent<FightLogoScript>();
         player.ShieldJitter.Jitter = new Vector2(0.05f, 0.05f);
 
-        var health = Sprite("P" + number + "Health", 5 * facing * -1, 4.5f, 6, 0.3f).AddComponent<HealthBarScript>();
+        var health = Sprite("P" + number + "Health", -5 * facing, 4.5f, 6, 0.3f).AddComponent<HealthBarScript>();
         health.player = player;
         health.BaseScale = new Vector2(6, 0.3f);
-        var charge = Sprite("P" + number + "Charge", 5 * facing * -1, 4, 0, 0.2f).AddComponent<ChargeBarScript>();
+        var charge = Sprite("P" + number + "Charge", -5 * facing, 4, 0, 0.2f).AddComponent<ChargeBarScript>();
         charge.player = player;
         charge.BaseScale = new Vector2(6, 0.2f);
 

@@ -76,10 +76,7 @@ namespace UnityEngine
         // Calls Awake on each behaviour of an object
         internal static void Awake(GameObject obj)
         {
-            foreach (MonoBehaviour behaviour in obj.components.OfType<MonoBehaviour>())
-            {
-                Send(behaviour, "Awake");
-            }
+            SendAll(obj, "Awake", null);
         }
 
         // Calls a message by name on a behaviour, if it has one
