@@ -22,10 +22,7 @@ public class ColorWobbleScript : MonoBehaviour
 
         // Cosine runs from -1 to 1, and Lerp clamps its t, so the colour stays at BaseColor for
         // half of each cycle.
-        var rand = Mathf.Cos(Timer);
-        var col = Color.Lerp(BaseColor, SecondColor, rand);
-
-        Renderer.color = col;
+        Renderer.color = Color.Lerp(BaseColor, SecondColor, Mathf.Cos(Timer));
 
         // Wrapping at 100 keeps Timer small, but it is not a multiple of 2π, so the colour jumps
         // once per wrap.
