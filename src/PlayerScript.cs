@@ -266,13 +266,11 @@ public class PlayerScript : MonoBehaviour
         {
             // Moves the transform directly rather than through the rigidbody, so the speed is
             // MaxVelocity units per second.
-            Vector3 vel = new Vector3(-MaxVelocity * Time.deltaTime, 0, 0);
-            transform.position += vel;
+            transform.position += new Vector3(-MaxVelocity * Time.deltaTime, 0, 0);
         }
         else if (Input.GetKey(Controls.right))
         {
-            Vector3 vel = new Vector3(MaxVelocity * Time.deltaTime, 0, 0);
-            transform.position += vel;
+            transform.position += new Vector3(MaxVelocity * Time.deltaTime, 0, 0);
         }
         else
         {
@@ -335,8 +333,7 @@ public class PlayerScript : MonoBehaviour
 
 
 
-        ArcProjectileScript arcscript = proj.GetComponent<ArcProjectileScript>();
-        arcscript.FiredByPlayer = PlayerNumber;
+        proj.GetComponent<ArcProjectileScript>().FiredByPlayer = PlayerNumber;
 
         if (PlayerNumber == 1)
         {
