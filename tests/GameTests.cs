@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// Plays each job through the start's scenes and the engine's frame loop. The engine is one
+/// Plays the game through the start's scenes and the engine's frame loop. The engine is one
 /// static world, so these tests run one at a time, in one class.
 /// </summary>
 public class GameTests
